@@ -81,14 +81,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            foreach (MonoBehaviour behaviour in behaviours.ToArray())
-            {
-                if (behaviour.live && !behaviour.started)
-                {
-                    behaviour.started = true;
-                    Send(behaviour, "Start");
-                }
-            }
+            Starts();
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
                 if (behaviour.live && behaviour.started) Send(behaviour, "Update");
 
@@ -119,6 +112,21 @@ namespace UnityEngine
             time += FRAME_TIME;
         }
 
+        /// <summary>
+        /// Start runs before the first Update, and so before any input reaches the script.
+        /// </summary>
+        static void Starts()
+        {
+            foreach (MonoBehaviour behaviour in behaviours.ToArray())
+            {
+                if (behaviour.live && !behaviour.started)
+                {
+                    behaviour.started = true;
+                    Send(behaviour, "Start");
+                }
+            }
+        }
+
         public static void Wait(int frames)
         {
             for (int i = 0; i < frames; i++) Frame();
@@ -129,9 +137,10 @@ namespace UnityEngine
         /// </summary>
         public static void Command(string line)
         {
-            string[] words = line.Trim().Split(new[] { ' ' }, 3);
+            string[] words = line.Trim().Split(new[] { ' ' }, 2);
+            // Only type takes a text after its PATH; elsewhere the whole rest is the PATH.
             string path = words.Length > 1 ? words[1] : null;
-            string rest = words.Length > 2 ? words[2] : "";
+            string[] path_and_text = (path ?? "").Split(new[] { ' ' }, 2);
             switch (words[0])
             {
                 case "show": Console.Write(Show(path)); return;
@@ -140,7 +149,7 @@ namespace UnityEngine
                 case "hold" when path == "tab": Hold(path); return;
                 case "release" when path == "tab": Release(path); return;
                 case "click" when path != null: Click(path); return;
-                case "type" when path != null: Type(path, rest); return;
+                case "type" when path != null: Type(path_and_text[0], path_and_text.Length > 1 ? path_and_text[1] : ""); return;
                 case "hover" when path != null: Hover(path); return;
                 case "leave" when path != null: Leave(path); return;
                 case "": return;
@@ -153,6 +162,7 @@ namespace UnityEngine
         /// </summary>
         public static bool Click(string path)
         {
+            Starts();
             Selectable selectable = Find(path)?.GetComponent<Selectable>();
             if (!Usable(path, selectable)) return false;
             if (selectable is Button button) Safely(() => button.onClick.Invoke());
@@ -167,6 +177,7 @@ namespace UnityEngine
         /// </summary>
         public static bool Type(string path, string text)
         {
+            Starts();
             Selectable selectable = Find(path)?.GetComponent<Selectable>();
             if (!Usable(path, selectable)) return false;
             switch (selectable)
@@ -189,6 +200,7 @@ namespace UnityEngine
         /// </summary>
         public static bool Hover(string path)
         {
+            Starts();
             GameObject target = Find(path);
             if (target is null) return Refuse(path, "is not on the screen");
             Input.mousePosition = target.transform.position;
@@ -199,6 +211,7 @@ namespace UnityEngine
 
         public static bool Leave(string path)
         {
+            Starts();
             GameObject target = Find(path);
             if (target is null) return Refuse(path, "is not on the screen");
             foreach (IPointerExitHandler handler in target.components.OfType<IPointerExitHandler>().ToArray())
@@ -208,13 +221,22 @@ namespace UnityEngine
 
         public static void Press(string key)
         {
+            Starts();
             InputAction.Key(key, true);
             InputAction.Key(key, false);
         }
 
-        public static void Hold(string key) => InputAction.Key(key, true);
+        public static void Hold(string key)
+        {
+            Starts();
+            InputAction.Key(key, true);
+        }
 
-        public static void Release(string key) => InputAction.Key(key, false);
+        public static void Release(string key)
+        {
+            Starts();
+            InputAction.Key(key, false);
+        }
 
         /// <summary>
         /// The first active object, depth first, whose path of names ends with PATH.

@@ -229,7 +229,7 @@ public static class MainScene
         GameObject window = Node(name, prefabs);
         GameObject content = Node("Content", window.transform);
         ((RectTransform)content.transform).sizeDelta = new Vector2(400f, 180f);
-        GameObject saved_player_button = NewButton("Saved_player_" + name, prefabs).gameObject;
+        GameObject saved_player_button = NewButton("Saved_player", prefabs).gameObject;
         Wire(window.AddComponent<T>(),
             "close_button", NewButton("Close", window.transform, "Close"),
             "scrolled_content", content.transform,

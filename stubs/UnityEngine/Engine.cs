@@ -17,7 +17,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FRAME_TIME = 1f / 60f;
+        const float FRAME_TIME = 1f / 60f;
 
         internal class Invoke
         {
@@ -34,7 +34,7 @@ namespace UnityEngine
         internal static readonly List<(GameObject target, float due)> destroys = new List<(GameObject, float)>();
         internal static bool quitting;
 
-        static readonly Dictionary<(System.Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(System.Type, string), MethodInfo> messages = new Dictionary<(System.Type, string), MethodInfo>();
 
         /// <summary>
         /// The engine clock, in seconds.
@@ -45,8 +45,6 @@ namespace UnityEngine
         /// Every error printed since the scene was loaded.
         /// </summary>
         public static readonly List<string> errors = new List<string>();
-
-        public static bool HasQuit => quitting;
 
         /// <summary>
         /// Loads the scene, runs a frame, then one command a line from standard input, each followed

@@ -85,13 +85,13 @@ public class SavedPlayersTests
     [Fact]
     public void Fill_lists_the_saved_players_at_the_row_and_fills_it_with_the_one_picked()
     {
-        Scene.Load(ALA + "\n" + OLA + "\n");
+        Scene.Load(OLA + "\n" + ALA + "\n");
 
         Scene.Click("Player3/Fill");
         Assert.True(Scene.Locked("Generate_teams"));
         Assert.Equal("WindowFillPlayerData: at (700, -180)", Engine.Show("WindowFillPlayerData").Split('\n')[0]);
         Assert.Contains("Saved_player: button \"Ola\"", Engine.Show("WindowFillPlayerData/Content"));
-        Scene.Click("WindowFillPlayerData/Content/Saved_player");
+        Scene.Click("WindowFillPlayerData/Content/Saved_player[2]");
 
         Assert.False(Scene.Shown("WindowFillPlayerData"));
         Assert.False(Scene.Locked("Generate_teams"));
@@ -106,11 +106,11 @@ public class SavedPlayersTests
     [Fact]
     public void Remove_deletes_every_line_with_the_nick_picked()
     {
-        Scene.Load(ALA + "\n" + OLA + "\nAla,1,1,1,1,1,t,t,t,t,t,\n");
+        Scene.Load(OLA + "\n" + ALA + "\nAla,1,1,1,1,1,t,t,t,t,t,\n");
 
         Scene.Click("Remove_player");
         Assert.Contains("Saved_player: button \"Ola\"", Engine.Show("WindowRemovePlayerData/Content"));
-        Scene.Click("WindowRemovePlayerData/Content/Saved_player");
+        Scene.Click("WindowRemovePlayerData/Content/Saved_player[2]");
 
         Assert.Equal(new[] { OLA }, File.ReadAllLines(Scene.SavedPlayersFile));
         Assert.False(Scene.Shown("WindowRemovePlayerData"));

@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
@@ -237,16 +238,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The first active object, depth first, whose path of names ends with PATH.
+        /// The first active object, depth first, whose path of names ends with PATH; with [N] after
+        /// the last name, the Nth such object (from 1).
         /// </summary>
         public static GameObject Find(string path)
         {
-            foreach (GameObject root in Roots())
-            {
-                GameObject found = Find(root, "", path);
-                if (!(found is null)) return found;
-            }
-            return null;
+            int number = 1;
+            Match index = Regex.Match(path, @"^(.*)\[([1-9][0-9]*)\]$");
+            if (index.Success) (path, number) = (index.Groups[1].Value, int.Parse(index.Groups[2].Value));
+            return Roots().SelectMany(root => Find(root, "", path)).Skip(number - 1).FirstOrDefault();
         }
 
         /// <summary>
@@ -271,17 +271,14 @@ namespace UnityEngine
         static IEnumerable<GameObject> Roots() =>
             objects.Where(game_object => game_object.transform.parent is null && game_object.activeInHierarchy).ToArray();
 
-        static GameObject Find(GameObject game_object, string prefix, string path)
+        static IEnumerable<GameObject> Find(GameObject game_object, string prefix, string path)
         {
-            if (!game_object.activeInHierarchy) return null;
+            if (!game_object.activeInHierarchy) yield break;
             string full_path = prefix + game_object.name;
-            if (full_path == path || full_path.EndsWith("/" + path)) return game_object;
+            if (full_path == path || full_path.EndsWith("/" + path)) yield return game_object;
             foreach (Transform child in game_object.transform.children)
-            {
-                GameObject found = Find(child.gameObject, full_path + "/", path);
-                if (!(found is null)) return found;
-            }
-            return null;
+                foreach (GameObject found in Find(child.gameObject, full_path + "/", path))
+                    yield return found;
         }
 
         static void Show(GameObject game_object, int depth, StringBuilder screen)

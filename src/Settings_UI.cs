@@ -59,10 +59,10 @@ public class Settings_UI : MonoBehaviour
 		list_of_toggles.Add(blue_team_bonus_toggle);
 		list_of_toggles.Add(red_team_bonus_toggle);
 
-		// Both toggles start off on every Start, whatever Settings held. The listeners are added
-		// after this, so Settings keeps its previous flags until a toggle is changed.
-		blue_team_bonus_toggle.isOn = false;
-		red_team_bonus_toggle.isOn = false;
+		// Both toggles show the flags Settings holds. The listeners are added after this, so
+		// Settings keeps its flags until a toggle is changed.
+		blue_team_bonus_toggle.isOn = Settings.GetShouldGiveBonusPointsForBlue();
+		red_team_bonus_toggle.isOn = Settings.GetShouldGiveBonusPointsForRed();
 
 
 		// Order matters: the exclusivity handler runs first, and turning the other toggle off

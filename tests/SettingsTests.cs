@@ -71,6 +71,14 @@ public class SettingsTests
         Scene.Click("Red_bonus");
         Assert.Equal((false, false), (IsOn("Blue_bonus"), IsOn("Red_bonus")));
         Assert.Equal((false, false), (Settings.GetShouldGiveBonusPointsForBlue(), Settings.GetShouldGiveBonusPointsForRed()));
+
+        // Settings outlive the scene, and the toggles show what they hold when it loads again.
+        Scene.Click("Blue_bonus");
+        Engine.LoadScene(MainScene.Load);
+        Engine.Frame();
+        Scene.Click("Settings");
+        Assert.Equal((true, false), (IsOn("Blue_bonus"), IsOn("Red_bonus")));
+        Assert.True(Settings.GetShouldGiveBonusPointsForBlue());
     }
 
     [Fact]

@@ -108,6 +108,12 @@ public class WindowAddSavedPlayers : MonoBehaviour
         list_of_input_fields.Add(adc_input_field);
         list_of_input_fields.Add(supp_input_field);
 
+        // A comma in the nick would split it across the fields of the saved line.
+        if (nick_input_field.text.Contains(","))
+        {
+            return false;
+        }
+
         foreach (TMP_InputField input_field in list_of_input_fields)
         {
             // Each lane skill must be a whole number from 0 to 10.

@@ -67,13 +67,13 @@ public class SavedPlayersTests
     }
 
     [Fact]
-    public void An_empty_or_out_of_range_skill_keeps_the_save_window_open_and_writes_nothing()
+    public void An_empty_or_out_of_range_skill_or_a_comma_in_the_nick_keeps_the_save_window_open_and_writes_nothing()
     {
         Scene.Load();
         Scene.Click("Save_player");
-        foreach (string bad_skill in new[] { "", "11" })
+        foreach (var (nick, skill) in new[] { ("Ala", ""), ("Ala", "11"), ("A,la", "3") })
         {
-            TypeNewPlayer("Ala", bad_skill);
+            TypeNewPlayer(nick, skill);
             Scene.Click("WindowAddSavedPlayers/Add");
 
             Assert.True(Scene.Shown("WindowAddSavedPlayers"));

@@ -66,8 +66,7 @@ public class WindowAddSavedPlayers : MonoBehaviour
         add_player_button.onClick.AddListener(OnAddPlayerButtonClick);
         close_window_button.onClick.AddListener(OnCloseWindowButtonClick);
 
-        // Joined with a backslash, so the path format depends on the platform.
-        saved_players_file_path = Application.streamingAssetsPath + "\\" + SAVED_PLAYERS_FILE_NAME;
+        saved_players_file_path = Path.Combine(Application.streamingAssetsPath, SAVED_PLAYERS_FILE_NAME);
     }
 
 

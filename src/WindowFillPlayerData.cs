@@ -91,7 +91,7 @@ public class WindowFillPlayerData : MonoBehaviour
         List<string> list_of_saved_players = new List<string>();
         list_of_saved_players.Clear();
 
-        string saved_players_file_path = Application.streamingAssetsPath + "\\" + SAVED_PLAYERS_FILE_NAME;
+        string saved_players_file_path = Path.Combine(Application.streamingAssetsPath, SAVED_PLAYERS_FILE_NAME);
         list_of_saved_players = File.ReadAllLines(saved_players_file_path).ToList();
 
         foreach (string text_player in list_of_saved_players)

@@ -30,7 +30,7 @@ public class WindowRemovePlayerData : MonoBehaviour
         InitializeSavedPlayersButtons();
         // Assigned after the buttons exist but before any click can run, which is when
         // RemovePlayerFromFile first reads it.
-        saved_players_file_path = Application.streamingAssetsPath + "\\" + SAVED_PLAYERS_FILE_NAME;
+        saved_players_file_path = System.IO.Path.Combine(Application.streamingAssetsPath, SAVED_PLAYERS_FILE_NAME);
     }
     private void OnCloseButtonClick()
     {
@@ -50,7 +50,7 @@ public class WindowRemovePlayerData : MonoBehaviour
     private void LoadSavedPlayers()
     {
         // Reads every line at once; an empty file gives no buttons.
-        list_of_all_saved_players = System.IO.File.ReadAllLines(Application.streamingAssetsPath + "\\" + SAVED_PLAYERS_FILE_NAME).ToList();
+        list_of_all_saved_players = System.IO.File.ReadAllLines(System.IO.Path.Combine(Application.streamingAssetsPath, SAVED_PLAYERS_FILE_NAME)).ToList();
         foreach (string player in list_of_all_saved_players)
         {
             string nick = GetNickFromFormattedSavedPlayersList(player);

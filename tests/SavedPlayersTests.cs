@@ -1,4 +1,7 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -115,6 +118,36 @@ public class SavedPlayersTests
         Assert.Equal(new[] { OLA }, File.ReadAllLines(Scene.SavedPlayersFile));
         Assert.False(Scene.Shown("WindowRemovePlayerData"));
         Assert.False(Scene.Locked("Generate_teams"));
+    }
+
+    [Fact]
+    public void Save_fill_and_remove_find_the_file_where_Mono_does_not_map_Windows_paths()
+    {
+        Scene.Load(OLA + "\n");
+        var start = new ProcessStartInfo("mono", "Program.exe")
+        {
+            WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+            UseShellExecute = false,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        start.EnvironmentVariables.Remove("MONO_IOMAP");
+        string screen;
+        using (Process program = Process.Start(start))
+        {
+            program.StandardInput.Write("click Save_player\ntype WindowAddSavedPlayers/Nick Ala\n"
+                + string.Concat(Scene.LANES.Select((lane, index) => "type WindowAddSavedPlayers/" + lane + " " + (7 - index) + "\n"))
+                + "click WindowAddSavedPlayers/Can_jungle\nclick WindowAddSavedPlayers/Can_adc\nclick WindowAddSavedPlayers/Add\n"
+                + "click Player1/Fill\nclick WindowFillPlayerData/Content/Saved_player[2]\nshow Player1/Nick\n"
+                + "click Remove_player\nclick WindowRemovePlayerData/Content/Saved_player\n");
+            program.StandardInput.Close();
+            screen = program.StandardOutput.ReadToEnd();
+            program.WaitForExit();
+        }
+
+        Assert.DoesNotContain("Exception", screen);
+        Assert.Contains("Nick: input \"Ala\"", screen);
+        Assert.Equal(new[] { ALA }, File.ReadAllLines(Scene.SavedPlayersFile));
     }
 
     [Fact]

@@ -114,7 +114,7 @@ public class Players_data_input_UI : MonoBehaviour
         // are parented to this screen.
         GlobalEvents.FireOnAnyWindowOpenedEvent();
 
-        GameObject go = Instantiate(window_add_saved_players_prefab, transform);
+        Instantiate(window_add_saved_players_prefab, transform);
     }
 
     void OnRemoveSavedPlayersClick()
@@ -122,7 +122,7 @@ public class Players_data_input_UI : MonoBehaviour
         AudioManager.PlaySomething(AudioManager.sounds_SO.click_sound);
         GlobalEvents.FireOnAnyWindowOpenedEvent();
 
-        GameObject go = Instantiate(window_remove_saved_players_prefab, transform);
+        Instantiate(window_remove_saved_players_prefab, transform);
     }
 
     void OnSettingsButtonClick()

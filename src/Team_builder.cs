@@ -232,7 +232,6 @@ public class Team_builder : MonoBehaviour
         PlayerData player_data;
 
         team_member = new TeamMember();
-        player_data = new PlayerData();
 
         int random_index;
         // Loops until it hits an eligible player; if nobody in the pool can play the lane this
@@ -613,6 +612,6 @@ public class Team_builder : MonoBehaviour
         GlobalEvents.FireOnAnyWindowOpenedEvent();
         // Places the window under the first Canvas found; it closes itself when the teams are
         // shown or when cancelled.
-        var window_loading = Instantiate(window_loading_prefab, FindObjectOfType<Canvas>().transform);
+        Instantiate(window_loading_prefab, FindObjectOfType<Canvas>().transform);
     }
 }

@@ -88,16 +88,12 @@ public class WindowFillPlayerData : MonoBehaviour
     void LoadSavedPlayers()
     {
 
-        List<string> list_of_saved_players = new List<string>();
-        list_of_saved_players.Clear();
-
         string saved_players_file_path = Path.Combine(Application.streamingAssetsPath, SAVED_PLAYERS_FILE_NAME);
-        list_of_saved_players = File.ReadAllLines(saved_players_file_path).ToList();
+        List<string> list_of_saved_players = File.ReadAllLines(saved_players_file_path).ToList();
 
         foreach (string text_player in list_of_saved_players)
         {
-            EachPlayerData player_data = new EachPlayerData();
-            player_data = ChangePlayerDataStringIntoNiceStruct(text_player);
+            EachPlayerData player_data = ChangePlayerDataStringIntoNiceStruct(text_player);
             list_of_all_saved_players_data.Add(player_data);
         }
     }

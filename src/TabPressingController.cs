@@ -20,7 +20,7 @@ public class TabPressingController : MonoBehaviour
 	private UserInputControll user_input_controll;
 	
 	[SerializeField] private List<TMP_InputField> input_fields_list;
-	private TMP_InputField currently_selected_unput_field;
+	private TMP_InputField currently_selected_input_field;
 
 	private void Awake()
 	{
@@ -70,28 +70,28 @@ public class TabPressingController : MonoBehaviour
 
 	private void OnTabPressed(InputAction.CallbackContext context)
 	{
-		SwitchCursorToTheNextWindow();
+		SwitchCursorToTheNextInputField();
 	}
 
 	private void OnTabHeld(InputAction.CallbackContext context)
 	{
-		InvokeRepeating(nameof(SwitchCursorToTheNextWindow), 0, TIME_BETWEEN_CURSOR_SWITCHES_ON_TAB_HELD);
+		InvokeRepeating(nameof(SwitchCursorToTheNextInputField), 0, TIME_BETWEEN_CURSOR_SWITCHES_ON_TAB_HELD);
 	}
 	
 	private void OnTabHeldCancel(InputAction.CallbackContext context)
 	{
-		CancelInvoke(nameof(SwitchCursorToTheNextWindow));
+		CancelInvoke(nameof(SwitchCursorToTheNextInputField));
 	}
 
-	private void SwitchCursorToTheNextWindow()
+	private void SwitchCursorToTheNextInputField()
 	{
 		// Only moves when the tracked field still has focus. Moving does not update the tracked
 		// field itself; it relies on SetCurrentInputField being called from outside.
-		if(currently_selected_unput_field != null && currently_selected_unput_field.isFocused)
+		if(currently_selected_input_field != null && currently_selected_input_field.isFocused)
 		{
 			// A field missing from the list gives -1, so next_index becomes 0 and the first field
 			// is selected.
-			int current_index = input_fields_list.IndexOf(currently_selected_unput_field);
+			int current_index = input_fields_list.IndexOf(currently_selected_input_field);
 			int next_index = current_index + 1;
 			
 			// Wraps around. For example, with 6 fields, index 5 moves to 0.
@@ -104,6 +104,6 @@ public class TabPressingController : MonoBehaviour
 
 	public void SetCurrentInputField(TMP_InputField setted)
 	{
-		currently_selected_unput_field = setted;
+		currently_selected_input_field = setted;
 	}
 }
